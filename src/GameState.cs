@@ -18,6 +18,7 @@ public class GameState : MonoBehaviour
 	public float scoreMultiplier { get; private set; }
 	private int currentWaveId;
 	private WaveSpawner waveSpawner;
+	private float lastScoreTime;
 	private BossMusicManager bossMusicManager;
 	
 	private bool waitingForExplosions;
@@ -170,6 +171,10 @@ public class GameState : MonoBehaviour
 	//last death.
 	private void Update()
 	{
+		if (scoreMultiplier > 1 && Time.time - lastScoreTime >= DifficultySettings.ScoreMultiplierCooldown)
+		{
+			scoreMultiplier = 1f;
+		}
 		if(waitingForExplosions)
 		{
 			GameObject []enemies = GameObject.FindGameObjectsWithTag("Enemy");
@@ -237,6 +242,7 @@ public class GameState : MonoBehaviour
 			long actualPointsGained = (long)(scoreMultiplier * scoreChange);
 			score += actualPointsGained;
 			scoreMultiplier++;
+			lastScoreTime = Time.time;
 			return actualPointsGained;
 		}
 	}
