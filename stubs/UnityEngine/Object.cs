@@ -55,7 +55,9 @@ namespace UnityEngine
 		public GameObject(string name)
 		{
 			this.name = name;
-			transform = AddComponent<Transform>();
+			transform = new Transform();
+			transform.gameObject = this;
+			components.Add(transform);
 			Engine.objects.Add(this);
 		}
 
@@ -243,6 +245,11 @@ namespace UnityEngine
 	{
 		internal readonly List<Transform> children = new List<Transform>();
 		Transform parentTransform;
+
+		internal Transform()
+		{
+		}
+
 		internal Vector3 localPosition;
 		internal Quaternion localRotation = Quaternion.identity;
 		public Vector3 localScale = new Vector3(1, 1, 1);
