@@ -307,7 +307,7 @@ public class MainMenu : MonoBehaviour
 		int areaWidth = 500;
 		int areaHeight = 440;
 
-		GUILayout.BeginArea(new Rect((Screen.width / 2) - (areaWidth / 2), (Screen.height / 2) - (areaHeight / 2) + creditsVerticalAdjustment, areaWidth, areaHeight));
+		GUILayout.BeginArea(new Rect((Screen.width / 2) - (areaWidth / 2), (Screen.height / 2) - (areaHeight / 2) + AboutVerticalAdjustment, areaWidth, areaHeight));
 		GUILayout.BeginVertical();
 		GUILayout.Label("Shoot Things and Get Points v 1.0\n\nThis game was made by one person in less than 31 days.\n\nFernwood Games is a game company founded in August 2013 by Alex Rivera.\n\nIf you're interested in what else is going on at Fernwood Games, you can:\n", "centeredMenuText");
 		GUILayout.Label("Like us on Facebook:", defaultSkin.customStyles[(int)Style.Heading]);
