@@ -155,7 +155,7 @@ public static class Scenes
 		powerups[3].Add<DronePowerup>(p => { p.onPlayerCollectAudio = collectSound; p.deathPointText = pointText; });
 
 		GameObject enemyShot = Body("Enemy Shot", "EnemyShot", 0.12f, 0.12f, false);
-		enemyShot.Add<EnemyShotBehavior>(s => { s.speed = 3; s.damageAmount = 35; s.deathAudioPlayer = shotHitSound; s.onCollide = Clip("hit", 0.3f); });
+		enemyShot.Add<EnemyShotBehavior>(s => { s.speed = 3; s.damageAmount = 25; s.deathAudioPlayer = shotHitSound; s.onCollide = Clip("hit", 0.3f); });
 
 		GameObject Enemy(string name, int health, int points, float speed)
 		{
@@ -196,7 +196,7 @@ public static class Scenes
 		coreCannon.Add<EnemyMultishotShootingBehavior>(s =>
 		{
 			s.ShotPrefab = enemyShot;
-			s.SecondsPerShot = 1f;
+			s.SecondsPerShot = 1.5f;
 			s.shotSources = new[] { EnemyShootingBehavior.ShotSource.Front, EnemyShootingBehavior.ShotSource.Front };
 			s.shotAngles = new[] { -15f, 15f };
 		});
@@ -206,7 +206,7 @@ public static class Scenes
 			gun.transform.position = new Vector3(side * 0.7f, -0.4f, 0);
 			gun.Add<Renderer>();
 			gun.Sound(Clip("enemy shot", 0.2f));
-			gun.Add<EnemyShootAtPlayerBehavior>(s => { s.ShotPrefab = enemyShot; s.SecondsPerShot = 1.2f; s.randomStart = true; });
+			gun.Add<EnemyShootAtPlayerBehavior>(s => { s.ShotPrefab = enemyShot; s.SecondsPerShot = 2f; s.randomStart = true; });
 
 			GameObject wing = Body(side < 0 ? "Left Wing" : "Right Wing", "Enemy", 0.8f, 0.6f, true, boss.transform);
 			wing.transform.position = new Vector3(side * 1.4f, 0, 0);

@@ -10,15 +10,18 @@ using Xunit;
 // Each test starts the program as example/ does: its levels, its own PlayerPrefs file, the main menu.
 public abstract class Harness : IDisposable
 {
+	readonly string prefs = Path.Combine(Path.GetTempPath(), "shoot-things-" + Guid.NewGuid());
+
 	protected Harness()
 	{
-		Environment.SetEnvironmentVariable("SHOOT_THINGS_PREFS", Path.Combine(Path.GetTempPath(), "shoot-things-" + Guid.NewGuid()));
+		Environment.SetEnvironmentVariable("SHOOT_THINGS_PREFS", prefs);
 		Restart();
 	}
 
 	// No script may have failed on the way.
 	public void Dispose()
 	{
+		File.Delete(prefs);
 		Assert.Empty(Engine.errors);
 	}
 

@@ -105,7 +105,7 @@ public class PlayTests : Harness
 		Engine.Run(1.5f);
 		Spawn(shot, 0, -2.5f);
 		Engine.Frame();
-		Assert.Equal(100 - 49, health.currentHealth);
+		Assert.Equal(100 - 35, health.currentHealth);
 	}
 
 	[Fact]
