@@ -45,7 +45,6 @@ namespace UnityEngine
 	// Orthographic, centred on its position.
 	public class Camera : Behaviour
 	{
-		public bool orthographic = true;
 		public float orthographicSize = 5;
 
 		float HalfWidth { get { return orthographicSize * Screen.width / Screen.height; } }

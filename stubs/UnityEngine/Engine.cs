@@ -16,8 +16,7 @@ namespace UnityEngine
 		internal static readonly List<ScriptableObject> assets = new List<ScriptableObject>();
 		internal static readonly List<Object> destroyQueue = new List<Object>();
 		static readonly Dictionary<string, Action> levels = new Dictionary<string, Action>();
-		static readonly List<KeyValuePair<MonoBehaviour, IEnumerator>> coroutines = new List<KeyValuePair<MonoBehaviour, IEnumerator>>();
-		static readonly Dictionary<IEnumerator, float> resumeTimes = new Dictionary<IEnumerator, float>();
+		static readonly List<Routine> coroutines = new List<Routine>();
 		static HashSet<long> overlaps = new HashSet<long>();
 		static List<Component> pendingAwake;
 		internal static string pendingLevel;
@@ -58,7 +57,6 @@ namespace UnityEngine
 			assets.Clear();
 			destroyQueue.Clear();
 			coroutines.Clear();
-			resumeTimes.Clear();
 			overlaps.Clear();
 			screen.Clear();
 			openedUrls.Clear();
@@ -85,7 +83,7 @@ namespace UnityEngine
 
 		internal static IEnumerable<MonoBehaviour> Running()
 		{
-			return Live<MonoBehaviour>().Where(b => b.enabled && b.started && !b.dead);
+			return Live<MonoBehaviour>().Where(b => b.enabled && b.started);
 		}
 
 		public static void Frame()
@@ -108,10 +106,10 @@ namespace UnityEngine
 			{
 				foreach (MonoBehaviour b in Running()) Call(b, "FixedUpdate");
 			}
-			foreach (KeyValuePair<MonoBehaviour, IEnumerator> c in coroutines.ToArray())
+			foreach (Routine routine in coroutines.ToArray())
 			{
-				if (c.Key == null || !c.Key.gameObject.activeInHierarchy) coroutines.Remove(c);
-				else if (Time.time >= resumeTimes[c.Value]) Step(c);
+				if (routine.owner == null || !routine.owner.gameObject.activeInHierarchy) coroutines.Remove(routine);
+				else if (Time.time >= routine.resumeTime) Step(routine);
 			}
 
 			Render();
@@ -356,22 +354,30 @@ namespace UnityEngine
 			return true;
 		}
 
-		internal static void StartCoroutine(MonoBehaviour owner, IEnumerator routine)
+		class Routine
 		{
-			KeyValuePair<MonoBehaviour, IEnumerator> c = new KeyValuePair<MonoBehaviour, IEnumerator>(owner, routine);
-			coroutines.Add(c);
-			Step(c);
+			internal MonoBehaviour owner;
+			internal IEnumerator steps;
+			internal float resumeTime;
 		}
 
-		static void Step(KeyValuePair<MonoBehaviour, IEnumerator> c)
+		// Runs to its first yield at once, then on by WaitForSeconds (game time) or the next frame.
+		internal static void StartCoroutine(MonoBehaviour owner, IEnumerator steps)
 		{
-			if (!c.Value.MoveNext())
+			Routine routine = new Routine { owner = owner, steps = steps };
+			coroutines.Add(routine);
+			Step(routine);
+		}
+
+		static void Step(Routine routine)
+		{
+			if (!routine.steps.MoveNext())
 			{
-				coroutines.Remove(c);
+				coroutines.Remove(routine);
 				return;
 			}
-			WaitForSeconds wait = c.Value.Current as WaitForSeconds;
-			resumeTimes[c.Value] = Time.time + (wait == null ? 0 : wait.seconds);
+			WaitForSeconds wait = routine.steps.Current as WaitForSeconds;
+			routine.resumeTime = Time.time + (wait == null ? 0 : wait.seconds);
 		}
 	}
 }

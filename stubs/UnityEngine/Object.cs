@@ -126,18 +126,7 @@ namespace UnityEngine
 		// Calls every method of that name on each MonoBehaviour of this object.
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
-			bool received = false;
-			if (activeInHierarchy)
-			{
-				foreach (MonoBehaviour b in components.OfType<MonoBehaviour>().ToArray())
-				{
-					received |= Engine.Call(b, methodName, value);
-				}
-			}
-			if (!received && options == SendMessageOptions.RequireReceiver)
-			{
-				Engine.Error("SendMessage " + methodName + " has no receiver on " + name + "!");
-			}
+			Require(Deliver(methodName, value), methodName, options);
 		}
 
 		public void SendMessage(string methodName, SendMessageOptions options)
@@ -145,11 +134,29 @@ namespace UnityEngine
 			SendMessage(methodName, null, options);
 		}
 
+		// The same on this object, then on each parent.
 		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
-			for (Transform t = transform; t != null; t = t.parent)
+			bool received = false;
+			for (Transform t = transform; t != null; t = t.parent) received |= t.gameObject.Deliver(methodName, value);
+			Require(received, methodName, options);
+		}
+
+		bool Deliver(string methodName, object value)
+		{
+			bool received = false;
+			if (activeInHierarchy)
 			{
-				t.gameObject.SendMessage(methodName, value, t.parent == null ? options : SendMessageOptions.DontRequireReceiver);
+				foreach (MonoBehaviour b in components.OfType<MonoBehaviour>().ToArray()) received |= Engine.Call(b, methodName, value);
+			}
+			return received;
+		}
+
+		void Require(bool received, string methodName, SendMessageOptions options)
+		{
+			if (!received && options == SendMessageOptions.RequireReceiver)
+			{
+				Engine.Error("SendMessage " + methodName + " has no receiver on " + name + "!");
 			}
 		}
 
