@@ -1,6 +1,7 @@
 // The start: does the host's part that Unity plays for the game. It loads the levels, runs the frames,
 // reads commands from standard input and prints the screen as text whenever it changes.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using UnityEngine;
 
@@ -52,7 +53,8 @@ public static class Program
 					break;
 				case "look":
 					Engine.Frame();
-					Console.WriteLine(Engine.Look().Count == 0 ? "nothing in view" : string.Join(Environment.NewLine, Engine.Look()));
+					List<string> seen = Engine.Look();
+					Console.WriteLine(seen.Count == 0 ? "nothing in view" : string.Join(Environment.NewLine, seen));
 					break;
 				case "quit":
 					Application.Quit();

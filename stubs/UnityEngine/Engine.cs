@@ -312,10 +312,10 @@ namespace UnityEngine
 		{
 			GameObject cameraObject = GameObject.FindGameObjectWithTag("MainCamera");
 			Camera view = cameraObject == null ? null : cameraObject.camera;
-			foreach (Renderer r in objects.Where(g => g.inScene).SelectMany(g => g.components.OfType<Renderer>()).ToArray())
+			foreach (Renderer r in objects.SelectMany(g => g.components.OfType<Renderer>()).ToArray())
 			{
 				bool visible = view != null && r.enabled && r.gameObject.activeInHierarchy && view.Sees(r.transform);
-				if (visible == r.isVisible || r.dead) continue;
+				if (visible == r.isVisible) continue;
 				r.isVisible = visible;
 				r.gameObject.SendMessage(visible ? "OnBecameVisible" : "OnBecameInvisible", SendMessageOptions.DontRequireReceiver);
 			}
