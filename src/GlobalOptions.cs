@@ -21,7 +21,7 @@ public class GlobalOptions : ScriptableObject
 	private string keyEnableMusic = "enableMusic";
 	private string keyEnableSound = "enableSound";
 	
-	private GlobalOptions()
+	private void Awake()
 	{
 		DontDestroyOnLoad(this);
 		LoadFromPreferences();

@@ -12,7 +12,7 @@ public class HighScoreManager : ScriptableObject
 	private HighScoreList[] lists = new HighScoreList[(int)DifficultySettings.Difficulty.Count];
 	private int shownDifficulty = -1;
 
-	private HighScoreManager()
+	private void Awake()
 	{
 		for (int i = 0; i < lists.Length; i++)
 		{

@@ -241,9 +241,17 @@ namespace UnityEngine
 			Engine.assets.Add(this);
 		}
 
+		// Unity refuses its API (PlayerPrefs here) in the constructor; Awake runs once the instance is made.
+		internal static bool constructing;
+
 		public static T CreateInstance<T>() where T : ScriptableObject
 		{
-			return (T)Activator.CreateInstance(typeof(T), true);
+			constructing = true;
+			T instance;
+			try { instance = (T)Activator.CreateInstance(typeof(T), true); }
+			finally { constructing = false; }
+			Engine.Call(instance, "Awake");
+			return instance;
 		}
 	}
 

@@ -80,6 +80,7 @@ namespace UnityEngine
 		{
 			get
 			{
+				if (ScriptableObject.constructing) throw new InvalidOperationException("PlayerPrefs is not allowed to be called from a ScriptableObject constructor, call it in Awake instead.");
 				if (values == null)
 				{
 					values = new Dictionary<string, string>();
