@@ -31,6 +31,13 @@ public class EnemyBehavior : MonoBehaviour {
         if (!rigidbody.isKinematic)
         {
             rigidbody.velocity = velocity;
+        }
+    }
+
+    void FixedUpdate()
+    {
+        if (!rigidbody.isKinematic)
+        {
             rigidbody.AddForce(acceleration, ForceMode.Acceleration);
         }
     }

@@ -73,6 +73,10 @@ public class PlayTests : Harness
 		Engine.Run(1);
 		Assert.Equal(1f, fighter.transform.position.x);
 		Assert.InRange(fighter.transform.position.y, 0.9f, 1.1f);
+		GameState.GetInstance().enemyPrefabs[0].GetComponent<EnemyBehavior>().acceleration = new Vector3(0, -1, 0);
+		fighter = Enemy(0, 1, 2);
+		Engine.Run(1);
+		Assert.InRange(fighter.rigidbody.velocity.y, -2.1f, -1.9f);
 
 		GameObject zigzagger = Enemy(1, -2, 2);
 		Engine.Run(0.5f);
