@@ -216,11 +216,11 @@ public class GameState : MonoBehaviour
 	{
 		waveSpawner.SpawnWave(++currentWaveId);
 
-		if (waveSpawner.isBossWave)
+		if (waveSpawner.isBossWave && bossMusicManager != null)
 		{
 			bossMusicManager.ActivateBossMusic();
 		}
-		else if (bossMusicManager.bossMode)
+		else if (bossMusicManager != null && bossMusicManager.bossMode)
 		{
 			bossMusicManager.DeactivateBossMusic();
 		}

@@ -35,6 +35,25 @@ public class WaveTests : Harness
 		}
 	}
 
+	// A game level without a music controller: a survivor of the load takes its tag before the game starts.
+	class NoMusic : MonoBehaviour
+	{
+		void OnLevelWasLoaded(int level)
+		{
+			GameObject.FindGameObjectWithTag("MusicController").tag = "Untagged";
+		}
+	}
+
+	[Fact]
+	public void WavesAndBossesGoOnWithoutAMusicController()
+	{
+		Object.DontDestroyOnLoad(new GameObject("No Music").AddComponent<NoMusic>());
+		GameState state = NewGame();
+		for (int wave = 1; wave <= 5; wave++) ClearWave();
+		Assert.Equal(5, state.GetWavesCompleted());
+		Assert.Empty(Engine.errors);
+	}
+
 	[Fact]
 	public void BossesComeInTurnWhenThereAreAny()
 	{
