@@ -53,7 +53,7 @@ public class MainMenu : MonoBehaviour
 		RenderSocial();
 		if (MyUI.InSnappedMode())
 		{
-			GUILayout.BeginArea(new Rect((Screen.width / 2) - (areaWidth / 2), 250, areaWidth, areaHeight));
+			GUILayout.BeginArea(new Rect((Screen.width / 2) - (areaWidth / 2), optionsTop, areaWidth, areaHeight));
 			GUILayout.Label("Unsnap the game to play.", "centeredMenuText");
 			GUILayout.EndArea();
 		}
@@ -89,7 +89,7 @@ public class MainMenu : MonoBehaviour
 					}
 					break;
 				default:
-					GUILayout.BeginArea(new Rect((Screen.width / 2) - (areaWidth / 2), 250, areaWidth, areaHeight));
+					GUILayout.BeginArea(new Rect((Screen.width / 2) - (areaWidth / 2), optionsTop, areaWidth, areaHeight));
 					GUILayout.BeginVertical();
 
 					if (GUILayout.Button("New Game"))
@@ -156,13 +156,11 @@ public class MainMenu : MonoBehaviour
 
 	void ShowDifficultySelector()
 	{
-		int difficultyAreaWidth = difficultySelectorWidth;
-		int difficultyAreaHeight = difficultySelectorHeight;
-		GUILayout.BeginArea(new Rect((Screen.width / 2) - (difficultyAreaWidth / 2), optionsTop, difficultyAreaWidth, difficultyAreaHeight));
+		GUILayout.BeginArea(new Rect((Screen.width / 2) - (difficultySelectorWidth / 2), optionsTop, difficultySelectorWidth, difficultySelectorHeight));
 		GUILayout.BeginVertical();
 		bool proceedToGame = false;
 		GUILayout.Label("Select your difficulty:\n", "centeredMenuText");
-		for (int i = 0; i < 4; ++i)
+		for (int i = 0; i < (int)DifficultySettings.Difficulty.Count; ++i)
 		{
 			if (GUILayout.Button(DifficultySettings.DifficultyNames[i]))
 			{
