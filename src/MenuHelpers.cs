@@ -20,7 +20,7 @@ public class MenuHelpers : ScriptableObject
 		// Volume Controls
 		GUILayout.Label("Music Volume", defaultSkin.customStyles[(int)Style.Heading]);
 		GUI.enabled = GlobalOptions.singleton.enableMusic;
-		GlobalOptions.singleton.musicVolume = GUILayout.HorizontalSlider(GlobalOptions.singleton.musicVolume, 0.0f, 1.0f);
+		GlobalOptions.singleton.musicVolume = GUILayout.HorizontalSlider(GlobalOptions.singleton.musicVolume, 0.0f, GlobalOptions.maxMusicVolume);
 		GUI.enabled = true;
 		bool enableMusic = GUILayout.Toggle(GlobalOptions.singleton.enableMusic, "Enable Music (F5)");
 		if(enableMusic != GlobalOptions.singleton.enableMusic)
@@ -32,7 +32,7 @@ public class MenuHelpers : ScriptableObject
 
 		GUILayout.Label("Sound Fx Volume", defaultSkin.customStyles[(int)Style.Heading]);
 		GUI.enabled = GlobalOptions.singleton.enableSound;
-		GlobalOptions.singleton.soundFxVolume = GUILayout.HorizontalSlider(GlobalOptions.singleton.soundFxVolume, 0.0f, 1.0f);
+		GlobalOptions.singleton.soundFxVolume = GUILayout.HorizontalSlider(GlobalOptions.singleton.soundFxVolume, 0.0f, GlobalOptions.maxSoundFxVolume);
 		GUI.enabled = true;
 		bool enableSound = GUILayout.Toggle(GlobalOptions.singleton.enableSound, "Enable Sound Fx (F6)");
 		if(enableSound != GlobalOptions.singleton.enableSound)
