@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class MyUI : MonoBehaviour
 {
-	public MyUI()
-	{
-
-	}
 	static Camera p_sceneCamera = null;
 	public static Camera sceneCamera
 	{
@@ -118,7 +114,7 @@ public class MyUI : MonoBehaviour
 		return pressed;
 	}
 
-	public static bool MultiTouchRepeatButton(Rect position, Texture text, bool useStyle = true)
+	public static bool MultiTouchRepeatButton(Rect position, Texture texture, bool useStyle = true)
 	{
 		Rect correctedPosition = FixRect(position);
 		bool pressed = false;
@@ -133,7 +129,7 @@ public class MyUI : MonoBehaviour
 			}
 		}
 
-		RenderTouchButton(position, text, pressed, useStyle);
+		RenderTouchButton(position, texture, pressed, useStyle);
 		return pressed;
 	}
 
@@ -149,15 +145,15 @@ public class MyUI : MonoBehaviour
 		}
 	}
 
-	static void RenderTouchButton(Rect position, Texture text, bool pressed, bool useStyle)
+	static void RenderTouchButton(Rect position, Texture texture, bool pressed, bool useStyle)
 	{
 		if (pressed)
 		{
-			GUI.Label(position, text, useStyle ? "leatherTouchButtonPressed" : "button");
+			GUI.Label(position, texture, useStyle ? "leatherTouchButtonPressed" : "button");
 		}
 		else
 		{
-			GUI.Label(position, text, useStyle ? "leatherTouchButton" : "button");
+			GUI.Label(position, texture, useStyle ? "leatherTouchButton" : "button");
 		}
 	}
 
