@@ -114,10 +114,10 @@ public class GameState : MonoBehaviour
 			waveSpawner.Initialize(enemyPrefabs, enemyBosses);
 			StartNewGame();
 
-			GameObject MusicController = GameObject.FindGameObjectWithTag("MusicController");
-			if (MusicController != null)
+			GameObject musicController = GameObject.FindGameObjectWithTag("MusicController");
+			if (musicController != null)
 			{
-				bossMusicManager = MusicController.GetComponent<BossMusicManager>();
+				bossMusicManager = musicController.GetComponent<BossMusicManager>();
 			}
 		}
 
@@ -304,8 +304,7 @@ public class GameState : MonoBehaviour
 
 	public float GetEnemyHealthModifier()
 	{
-		float enemyHealthModifier = 1 + ((currentWaveId - 1) / 10) * 0.25f;
-		return enemyHealthModifier;
+		return 1 + ((currentWaveId - 1) / 10) * 0.25f;
 	}
 
 	public Vector3 GetNearestEnemyPosition(Vector3 position, float speed)
@@ -330,16 +329,16 @@ public class GameState : MonoBehaviour
 
 		//anticipate the location of the (moving)  target-enemy based on its velocity and
 		//when the bullet will actually collide with it!
-		Vector3 aptTargetPosition = nearestEnemyPosition;
+		Vector3 anticipatedTargetPosition = nearestEnemyPosition;
 		float lastMovement = Mathf.Infinity;
 		for(uint i = 0; lastMovement > 0.1f && i < 5; ++i)
 		{
-			float timeUntilBulletHitsOriginalTargetPosition = (((aptTargetPosition - position).magnitude) / speed);
-			Vector3 newTargetPosition = nearestEnemyPosition + (timeUntilBulletHitsOriginalTargetPosition * targetVelocity);
-			lastMovement = (aptTargetPosition - newTargetPosition).magnitude;
-			aptTargetPosition = newTargetPosition;
+			float timeUntilBulletHitsTarget = (((anticipatedTargetPosition - position).magnitude) / speed);
+			Vector3 newTargetPosition = nearestEnemyPosition + (timeUntilBulletHitsTarget * targetVelocity);
+			lastMovement = (anticipatedTargetPosition - newTargetPosition).magnitude;
+			anticipatedTargetPosition = newTargetPosition;
 		}
 
-		return aptTargetPosition;
+		return anticipatedTargetPosition;
 	}
 }
