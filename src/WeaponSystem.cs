@@ -71,8 +71,7 @@ public class WeaponSystem : MonoBehaviour
         bool isMegaLaser = laserLevel >= 7;
         bool isSuperLaser = laserLevel >= 4 && laserLevel < 7;
         int i = isMegaLaser ? 2 : (isSuperLaser ? 1 : 0);
-        GameObject laser = laserPrefabs[i];
-        CreateShot(laser, dronePosition, rotation);
+        CreateShot(laserPrefabs[i], dronePosition, rotation);
         isMegaLaser = laserLevel >= 7;
         isSuperLaser = laserLevel >= 4 && laserLevel < 7;
         i = isMegaLaser ? 2 : (isSuperLaser ? 1 : 0);
