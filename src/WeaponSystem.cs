@@ -54,9 +54,6 @@ public class WeaponSystem : MonoBehaviour
                 CreateShot(laserPrefabs[i], posRight, rotationRight);
             }
             nextLaserFireTime = Time.time + laserCooldownTime;
-            isMegaLaser = laserLevel >= 9;
-            isSuperLaser = laserLevel >= 6 && laserLevel < 9;
-            i = isMegaLaser ? 2 : (isSuperLaser ? 1 : 0);
             audio.PlayOneShot(laserSounds[i]);
         }        
     }
@@ -72,9 +69,6 @@ public class WeaponSystem : MonoBehaviour
         bool isSuperLaser = laserLevel >= 4 && laserLevel < 7;
         int i = isMegaLaser ? 2 : (isSuperLaser ? 1 : 0);
         CreateShot(laserPrefabs[i], dronePosition, rotation);
-        isMegaLaser = laserLevel >= 7;
-        isSuperLaser = laserLevel >= 4 && laserLevel < 7;
-        i = isMegaLaser ? 2 : (isSuperLaser ? 1 : 0);
         audio.PlayOneShot(laserSounds[i]);
 	}
     public bool ImproveWeapons()
